@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class CreditsGUI : MonoBehaviour
+{
+	public enum Show
+	{
+		None, Valsano, Dorneza
+	}
+	
+	public Show whoToShow;
+	
+	public Rect r;
+	
+	void OnGUI()
+	{
+		switch(whoToShow)
+		{
+			case Show.Valsano:
+				break;			
+			case Show.Dorneza:
+				break;
+		}
+	}
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class Move : MonoBehaviour {
+	
+	public float speed;
+	
+	private Transform myTransform;
+	
+	void Awake()
+	{
+		myTransform = transform;
+	}
+	
+	void Update ()
+	{
+		// deltaTime makes the turn rate speed degrees per second at full axis input. The
+		// horizontal sign is flipped.
+		float rotatePointZ = Input.GetAxis("Vertical")*Time.deltaTime*speed;
+		float rotatePointX = Input.GetAxis("Horizontal")*Time.deltaTime*speed*(-1);
+		
+		myTransform.Rotate(rotatePointZ, rotatePointX, 0);
+	}
+}
