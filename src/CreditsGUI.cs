@@ -16,8 +16,10 @@ public class CreditsGUI : MonoBehaviour
 		switch(whoToShow)
 		{
 			case Show.Valsano:
+				GUI.Label(r, "Valsano");
 				break;			
 			case Show.Dorneza:
+				GUI.Label(r, "Dorneza");
 				break;
 		}
 	}

@@ -144,6 +144,7 @@ public class EventManager : MonoBehaviour
         {
             Destroy( atom );
         }
+        Stats.atomCount -= allAtoms.Length;
         //construct new level
         //InCreaseSTATS
         Stats.level ++;

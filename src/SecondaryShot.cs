@@ -110,6 +110,7 @@ public class SecondaryShot : MonoBehaviour
 				
 				Destroy(molecule[0]);
 				Destroy(molecule[1]);
+				Stats.atomCount -= 2;
 				Stats.specialMolecules++;
 			}
 		}
@@ -153,6 +154,7 @@ public class SecondaryShot : MonoBehaviour
 				Destroy(molecule[0]);
 				Destroy(molecule[1]);
 				Destroy(molecule[2]);
+				Stats.atomCount -= 3;
 				Stats.specialMolecules++;
 			}
 		}
