@@ -8,14 +8,14 @@ public class OptionsBackButton : MenuChanger {
 
 	protected override void OnMouseDown ()
 	{
-		// The base call starts the page change; the settings are applied as well when the element
-		// is live.
-		base.OnMouseDown();
-		
+		// The settings are applied while the element is still live; the base call then starts the
+		// page change, which takes the whole page, this button included, out of live.
 		if(live)
 		{
 			SettingsManager.SetFullScreen(Screen.fullScreen);
 			SettingsManager.ApplyCachedSettings();
 		}
+		
+		base.OnMouseDown();
 	}
 }

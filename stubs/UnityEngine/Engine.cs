@@ -43,7 +43,7 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
-			foreach (GameObject go in all) go.destroyed = true;
+			foreach (GameObject go in all.ToArray()) KillTree(go);
 			all.Clear(); routines.Clear(); destroys.Clear(); touching.Clear();
 			hovered = pointed = null; clickPending = false; pendingLevel = -1;
 			Time.Reset(); Input.Clear(); GUI.Clear(); Screen.Reset();
@@ -52,7 +52,7 @@ namespace UnityEngine
 		public static void LoadLevel(int index)
 		{
 			foreach (GameObject go in all.ToArray())
-				if (!go.transform.root.gameObject.persistent) { go.destroyed = true; all.Remove(go); }
+				if (!go.transform.root.gameObject.persistent) KillTree(go);
 			touching.Clear();
 			hovered = pointed = null;
 			int first = all.Count;
@@ -84,15 +84,20 @@ namespace UnityEngine
 			return list;
 		}
 
+		/// Starts every enabled script not yet started, and those that their Starts create.
 		static void RunStarts()
 		{
-			foreach (MonoBehaviour m in Scripts())
-				if (Runs(m) && m.enabled && !m.started)
-				{
-					m.started = true;
-					object r = Call(m, "Start", null);
-					if (r is IEnumerator) StartRoutine(m, (IEnumerator)r, null);
-				}
+			for (bool again = true; again; )
+			{
+				again = false;
+				foreach (MonoBehaviour m in Scripts())
+					if (Runs(m) && m.enabled && !m.started)
+					{
+						m.started = again = true;
+						object r = Call(m, "Start", null);
+						if (r is IEnumerator) StartRoutine(m, (IEnumerator)r, null);
+					}
+			}
 		}
 
 		static void CallAll(string method)
