@@ -10,7 +10,7 @@ namespace UnityEngine
 	{
 		static readonly List<GameObject> all = new List<GameObject>();
 		static readonly Dictionary<int, System.Action> scenes = new Dictionary<int, System.Action>();
-		static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
+		static readonly Dictionary<(System.Type, string), MethodInfo[]> methods = new Dictionary<(System.Type, string), MethodInfo[]>();
 		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		internal static readonly List<KeyValuePair<Object, float>> destroys = new List<KeyValuePair<Object, float>>();
 		static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
@@ -110,7 +110,7 @@ namespace UnityEngine
 		internal static object Call(MonoBehaviour target, string method, object arg)
 		{
 			System.Type type = target.GetType();
-			string key = type.FullName + ":" + method;
+			var key = (type, method);
 			MethodInfo[] found;
 			if (!methods.TryGetValue(key, out found))
 			{
@@ -312,13 +312,14 @@ namespace UnityEngine
 				if (rb != null) go.transform.position += rb.velocity * Time.fixedDeltaTime;
 			}
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			Vector3[] centers = colliders.ConvertAll(c => c.Center).ToArray();
+			Rigidbody[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
 			for (int i = 0; i < colliders.Count; i++)
 				for (int j = i + 1; j < colliders.Count; j++)
 				{
 					Collider a = colliders[i], b = colliders[j];
-					Rigidbody ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-					if ((ra == null && rb == null) || ra == rb) continue;
-					if (Vector3.Distance(a.Center, b.Center) >= a.Radius + b.Radius) continue;
+					if ((bodies[i] == null && bodies[j] == null) || ReferenceEquals(bodies[i], bodies[j])) continue;
+					if ((centers[i] - centers[j]).sqrMagnitude >= (a.Radius + b.Radius) * (a.Radius + b.Radius)) continue;
 					now.Add((a, b));
 					bool trigger = a.isTrigger || b.isTrigger;
 					bool stay = touching.Contains((a, b));
