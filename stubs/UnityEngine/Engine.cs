@@ -127,16 +127,15 @@ namespace UnityEngine
 				if (ps.Length == 1 && (arg == null || !ps[0].ParameterType.IsInstanceOfType(arg))) continue;
 				if (ps.Length == 0 && arg != null && System.Array.Exists(found, o => o.GetParameters().Length == 1 && o.GetParameters()[0].ParameterType.IsInstanceOfType(arg))) continue;
 				try { return mi.Invoke(target, ps.Length == 1 ? new[] { arg } : null); }
-				catch (TargetInvocationException e) { Report(e.InnerException); }
+				catch (TargetInvocationException e) { Report(e.InnerException, target); }
 				return null;
 			}
 			return null;
 		}
 
-		static void Report(System.Exception e)
+		static void Report(System.Exception e, MonoBehaviour where)
 		{
-			string where = new System.Diagnostics.StackTrace(e, true).GetFrame(0)?.GetMethod()?.DeclaringType?.Name;
-			Print("[engine] " + e.GetType().Name + ": " + e.Message + " (in " + where + ")");
+			Print("[engine] " + e.GetType().Name + ": " + e.Message + " (in " + where.GetType().Name + ")");
 		}
 
 		internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string name)
@@ -152,7 +151,7 @@ namespace UnityEngine
 		{
 			bool more;
 			try { more = c.routine.MoveNext(); }
-			catch (System.Exception e) { Report(e); more = false; }
+			catch (System.Exception e) { Report(e, c.owner); more = false; }
 			if (!more) { c.done = true; return; }
 			c.wait = c.routine.Current;
 			c.frame = Time.frameCount;
@@ -311,7 +310,7 @@ namespace UnityEngine
 				Rigidbody rb = go.GetComponent<Rigidbody>();
 				if (rb != null) go.transform.position += rb.velocity * Time.fixedDeltaTime;
 			}
-			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
+			List<(Collider, Collider)> now = new List<(Collider, Collider)>();
 			Vector3[] centers = colliders.ConvertAll(c => c.Center).ToArray();
 			Rigidbody[] bodies = colliders.ConvertAll(c => c.attachedRigidbody).ToArray();
 			for (int i = 0; i < colliders.Count; i++)
@@ -319,27 +318,31 @@ namespace UnityEngine
 				{
 					Collider a = colliders[i], b = colliders[j];
 					if ((bodies[i] == null && bodies[j] == null) || ReferenceEquals(bodies[i], bodies[j])) continue;
-					if ((centers[i] - centers[j]).sqrMagnitude >= (a.Radius + b.Radius) * (a.Radius + b.Radius)) continue;
-					now.Add((a, b));
-					bool trigger = a.isTrigger || b.isTrigger;
-					bool stay = touching.Contains((a, b));
-					if (trigger)
-					{
-						Send(a, b, stay ? "OnTriggerStay" : "OnTriggerEnter", b);
-						Send(b, a, stay ? "OnTriggerStay" : "OnTriggerEnter", a);
-					}
-					else
-					{
-						Send(a, b, stay ? "OnCollisionStay" : "OnCollisionEnter", new Collision(b));
-						Send(b, a, stay ? "OnCollisionStay" : "OnCollisionEnter", new Collision(a));
-					}
+					if ((centers[i] - centers[j]).sqrMagnitude < (a.Radius + b.Radius) * (a.Radius + b.Radius)) now.Add((a, b));
 				}
-			foreach ((Collider a, Collider b) in touching)
-				if (!now.Contains((a, b)) && (a.isTrigger || b.isTrigger))
+			// Pairs that came apart are told first, then the ones that touch.
+			HashSet<(Collider, Collider)> previous = touching;
+			touching = new HashSet<(Collider, Collider)>(now);
+			foreach ((Collider a, Collider b) in previous)
+				if (!touching.Contains((a, b)) && (a.isTrigger || b.isTrigger) && a && b)
 				{
-					if (a && b) { Send(a, b, "OnTriggerExit", b); Send(b, a, "OnTriggerExit", a); }
+					Send(a, b, "OnTriggerExit", b);
+					Send(b, a, "OnTriggerExit", a);
 				}
-			touching = now;
+			foreach ((Collider a, Collider b) in now)
+			{
+				bool stay = previous.Contains((a, b));
+				if (a.isTrigger || b.isTrigger)
+				{
+					Send(a, b, stay ? "OnTriggerStay" : "OnTriggerEnter", b);
+					Send(b, a, stay ? "OnTriggerStay" : "OnTriggerEnter", a);
+				}
+				else
+				{
+					Send(a, b, stay ? "OnCollisionStay" : "OnCollisionEnter", new Collision(b));
+					Send(b, a, stay ? "OnCollisionStay" : "OnCollisionEnter", new Collision(a));
+				}
+			}
 		}
 
 		static void Send(Collider self, Collider other, string message, object arg)
