@@ -60,7 +60,6 @@ public class GameTests : Harness
 		Assert.NotNull(Draw("02:59"));
 	}
 
-	// Fails while InGameSpawn lets one atom leaving the trigger unblock it though another still sits in it.
 	[Fact]
 	public void SpawnerAddsAnAtomEveryTimerUnlessTheSpawnPointIsTakenAndSpeedsUpNextLevel()
 	{

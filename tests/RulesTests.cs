@@ -53,6 +53,7 @@ public class RulesTests : Harness
 		return GUI.Drawn.Find(d => d.text == "StatisticsBackground").alpha;
 	}
 
+	// Overload and time-out in one frame; level 7 cleared (25 s panel); level 7 timed out (10 s panel).
 	[Fact]
 	public void OverloadWinsOverTimeOutAndTheLastLevelEndsInWinOrFail()
 	{
@@ -106,11 +107,11 @@ public class RulesTests : Harness
 	public void MergeScoresFiftyPerChargeAndGivesExtraPowerOnlyAtTheRangeLimitUpTo150()
 	{
 		Level1();
-		// {negative prefab's minimum, its charge, positive prefab's minimum, its charge, power}; odd cases touch before pairing
-		int[,] cases = { { -4, -4, 1, 4, 20 }, { -6, -6, 3, 6, 40 }, { -8, -8, 5, 8, 60 }, { -6, -4, 1, 4, 10 }, { -8, -6, 3, 6, 20 }, { -6, -6, 3, 6, 0 }, { -8, -8, 5, 8, 0 } };
-		for (int i = 0; i < 7; i++)
+		// {negative prefab's minimum, its charge, positive prefab's minimum, its charge, power}; odd cases touch before pairing, the last four start at 145
+		int[,] cases = { { -4, -4, 1, 4, 20 }, { -6, -6, 3, 6, 40 }, { -8, -8, 5, 8, 60 }, { -6, -4, 1, 4, 10 }, { -8, -6, 3, 6, 20 }, { -6, -6, 5, 6, 0 }, { -6, -4, 1, 4, 0 }, { -8, -6, 3, 6, 0 }, { -4, -4, 3, 4, 0 } };
+		for (int i = 0; i < 9; i++)
 		{
-			Stats.extraPower = i == 5 ? 140 : i == 6 ? 125 : 0;
+			Stats.extraPower = i < 5 ? 0 : 145;
 			float score = Stats.score;
 			Atom neg = Take(cases[i, 0], cases[i, 1], 30 + 3 * i), pos = Take(cases[i, 2], cases[i, 3], 30.9f + 3 * i);
 			if (i % 2 == 1)
@@ -148,6 +149,7 @@ public class RulesTests : Harness
 		}
 	}
 
+	// On level 7 the time-out ends the game, so the countdown is not reset to 180 after reaching 0.
 	[Fact]
 	public void CountdownRoundsUpAndShowsZeroOnASmallOvershoot()
 	{

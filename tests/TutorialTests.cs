@@ -9,15 +9,19 @@ public class TutorialTests : Harness
 	readonly Dictionary<string, string> fades = new Dictionary<string, string>();
 	readonly Dictionary<string, float> hud = new Dictionary<string, float>();
 	List<GameObject> work = new List<GameObject>();
-	float shown, fade;
+	float shown, fade, since;
+	int shots;
 	string last;
 
 	void Step(string s)
 	{
 		Do("run " + s);
+		GameObject black = GameObject.Find("iTween Camera Fade");
+		if (Engine.LoadedLevel == 2)
+			fade = black ? black.GetComponent<GUITexture>().color.a : 0;
 		if (work.Count > 0 && work.All(a => !a))
 		{
-			log.Add("done");
+			log.Add(shots > 0 ? "done" : "gone");
 			work.Clear();
 		}
 		GUI.Draw h = GUI.Drawn.Find(d => d.kind == "Label" && d.rect.y == Screen.height / 2 - 50);
@@ -31,7 +35,6 @@ public class TutorialTests : Harness
 		shown = h.alpha;
 		last = h.text;
 		hud[h.text] = GUI.Drawn.Find(d => d.text == "HUD_Right").alpha;
-		fade = GameObject.Find("iTween Camera Fade") ? GameObject.Find("iTween Camera Fade").GetComponent<GUITexture>().color.a : 0;
 	}
 
 	void Shoot(GameObject atom, string button)
@@ -40,10 +43,11 @@ public class TutorialTests : Harness
 		Input.SetMouse(p.x - Aim.currentPoint.x, p.y - Aim.currentPoint.y);
 		Step("1");
 		Do("button " + button);
+		shots++;
 		Step("1");
 	}
 
-	// Plays as a player: once a hint has faded, aims at the example atoms with the mouse and clicks the guns.
+	// Plays as a player who waits 10 s for the hints, then aims at the example atoms with the mouse and clicks the guns.
 	[Fact]
 	public void TutorialHintsWaitForEachStepAndEndInTheMainMenu()
 	{
@@ -52,10 +56,14 @@ public class TutorialTests : Harness
 		{
 			Step("0.5");
 			List<GameObject> atoms = Engine.Objects.Where(o => o.name == "atom").ToList();
-			if (!Aim.canAim || atoms.Count == 0 || shown > 0)
-				continue;
-			if (work.Count == 0)
+			if (work.Count == 0 && atoms.Count > 0)
+			{
 				work = atoms;
+				since = Time.time;
+				shots = 0;
+			}
+			if (!Aim.canAim || atoms.Count == 0 || shown > 0 || Time.time < since + 10)
+				continue;
 			Atom[] c = atoms.Select(a => a.GetComponent<Atom>()).ToArray();
 			float sum = c.Sum(a => a.charge);
 			if (c.Length == 1)
@@ -111,7 +119,7 @@ public class TutorialTests : Harness
 		Assert.False(Find<TutorialManager>("TutorialManager").enabled);
 		Assert.InRange(Overlay(), 0.5f, 1);
 		Do("run 2");
-		Assert.Equal("[engine] level 1 loaded", printed.Last());
+		Assert.Equal("[engine] level 1 loaded", printed.Last(p => p.StartsWith("[engine]")));
 		Engine.LoadLevel(2);
 		Do("run 1", "key escape", "run 0.1", "press Quit to MainMenu", "run 6");
 		Assert.Equal("[engine] level 0 loaded", printed.Last(p => p.StartsWith("[engine]")));
