@@ -79,7 +79,7 @@ namespace UnityEngine
 			set { shared = value; own = null; }
 		}
 		public Bounds bounds { get { return new Bounds(transform.position, size); } }
-		internal override void Cloned(Dictionary<object, object> map) { own = null; }
+		internal override void Cloned(Dictionary<object, object> map) { if (own != null) own = new Material(own); }
 	}
 
 	public class LineRenderer : Renderer
