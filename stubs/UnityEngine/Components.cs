@@ -55,7 +55,6 @@ namespace UnityEngine
 	{
 		public Collider collider { get; private set; }
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 		internal Collision(Collider other) { collider = other; }
 	}
 
@@ -94,8 +93,7 @@ namespace UnityEngine
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit = true;
-		public float minEmission, maxEmission;
+		public float maxEmission;
 		/// How many bursts Emit has sent (there is nothing to draw them).
 		public int emitted;
 		public void Emit() { emitted++; }

@@ -54,7 +54,6 @@ namespace UnityEngine
 			if (live) Engine.Register(this);
 		}
 
-		public bool IsPrefab { get { return prefab; } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

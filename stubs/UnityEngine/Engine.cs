@@ -304,11 +304,10 @@ namespace UnityEngine
 		{
 			List<Collider> colliders = new List<Collider>();
 			foreach (GameObject go in Objects)
-				foreach (Component c in go.components) if (c is Collider && !c.destroyed) colliders.Add((Collider)c);
-			foreach (GameObject go in Objects)
 			{
 				Rigidbody rb = go.GetComponent<Rigidbody>();
 				if (rb != null) go.transform.position += rb.velocity * Time.fixedDeltaTime;
+				foreach (Component c in go.components) if (c is Collider && !c.destroyed) colliders.Add((Collider)c);
 			}
 			List<(Collider, Collider)> now = new List<(Collider, Collider)>();
 			Vector3[] centers = colliders.ConvertAll(c => c.Center).ToArray();

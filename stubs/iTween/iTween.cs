@@ -1,6 +1,5 @@
 // Replacement for the iTween tweening library: the calls, Hash keys and callbacks the game scripts use.
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// One running tween, added as a script to the object it animates; the statics start them.
@@ -10,7 +9,6 @@ public class iTween : MonoBehaviour
 
 	enum Kind { Value, Value2, Move, Path, Rotate, Fade }
 
-	static List<iTween> live = new List<iTween>();
 	static GameObject fade;
 
 	Hashtable args;
@@ -89,10 +87,9 @@ public class iTween : MonoBehaviour
 
 	public static int Count(GameObject target)
 	{
-		live.RemoveAll(t => !t || t.done);
 		int n = 0;
-		foreach (iTween t in live)
-			if (t.gameObject == target)
+		foreach (iTween t in target.GetComponentsInChildren<iTween>())
+			if (t.gameObject == target && !t.done)
 				n++;
 		return n;
 	}
@@ -116,8 +113,6 @@ public class iTween : MonoBehaviour
 		t.speed = F(args["speed"], 0);
 		if (kind == Kind.Fade)
 			t.tex = target.GetComponent<GUITexture>();
-		live.RemoveAll(x => !x || x.done);
-		live.Add(t);
 		return t;
 	}
 
