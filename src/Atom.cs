@@ -117,6 +117,9 @@ public class Atom : MonoBehaviour {
 		} else {
 			// Without a target, speed above the limit is bled off by a constant deceleration of
 			// dragForceMagnitude against the velocity.
+			superGravity = false;
+			speedLimit = 1f;
+			drawForceMagnitude = 1f;
 			if (myRigidbody.velocity.magnitude > speedLimit) {
 				Vector3 draggingForce = myRigidbody.velocity.normalized * -1f;
 				myRigidbody.AddForce(draggingForce * dragForceMagnitude, ForceMode.Acceleration);
@@ -231,7 +234,7 @@ public class Atom : MonoBehaviour {
 		foreach (GameObject go in particles) {
 			Atom goFund = go.GetComponent<Atom>();
 			
-			if (charge == (goFund.charge * -1) && goFund.canMerge) { // compare
+			if (go != gameObject && charge == (goFund.charge * -1) && goFund.canMerge) { // compare
 				Vector3 diff = go.transform.position - myPos;
 				float currDistance = diff.sqrMagnitude;
 				if (currDistance < distance) {

@@ -161,6 +161,13 @@ public class InGameSpawn : MonoBehaviour
 		Stats.atomCount++;
 	}
 	
+	void FixedUpdate()
+	{
+		// Set again each step, as an atom destroyed inside the trigger sends no exit; an atom still
+		// inside clears it in OnTriggerStay.
+		canSpawn = true;
+	}
+	
 	void OnTriggerEnter(Collider collisionInfo)
 	{	
 		//If there is atom in spawn space, don't spawn another one.
@@ -186,7 +193,6 @@ public class InGameSpawn : MonoBehaviour
 		//If there is no atom in spawn space, spawn an atom.
 		if(collisionInfo.gameObject.tag == "atom")
 		{
-			// Any one atom leaving re-enables spawning even if another atom is still inside.
 			canSpawn = true;
 		}
 	}

@@ -207,6 +207,8 @@ public class MenuElement3D : MonoBehaviour
 		if (debugDrawings)
 		{
 			//recalculate these, because it's in Editor
+			width = transform.InverseTransformPoint(renderer.bounds.min).x - transform.InverseTransformPoint(renderer.bounds.max).x;
+			height = transform.InverseTransformPoint(renderer.bounds.min).y - transform.InverseTransformPoint(renderer.bounds.max).y;
 			topLeft = renderer.bounds.center + transform.right * width / 2f + transform.up * height / 2f;
 			topRight = renderer.bounds.center - transform.right * width / 2f + transform.up * height / 2f;
 			bottomLeft = renderer.bounds.center + transform.right * width / 2f - transform.up * height / 2f;

@@ -36,6 +36,7 @@ public class RightHUDBar : MonoBehaviour
 		barPos = new Rect(a, b, width, height);
 		
 		extraPower = Stats.extraPower;
+		UpdateExtraPower(extraPower);
 	}
 	
 	void Update ()

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Like ParticleCollisions, but each atom hit is also stored in SecondaryShot.molecule at
-/// SecondaryShot.i, which then advances. The array needs a free slot per hit, and an atom hit twice
-/// is stored twice.
+/// Like ParticleCollisions, but each atom hit before the volley is forfeited is also stored in
+/// SecondaryShot.molecule at SecondaryShot.i, which then advances. The array needs a free slot per
+/// hit, and an atom hit twice is stored twice.
 /// </summary>
 public class SecondaryCollisions : MonoBehaviour {
 	
@@ -36,11 +36,13 @@ public class SecondaryCollisions : MonoBehaviour {
 	void OnTriggerEnter(Collider collisionInfo) {
 		// Hit Possible Particle
 		if(collisionInfo.gameObject.tag == "atom") {
-			// Add Atom To List
-			SecondaryShot.molecule[SecondaryShot.i] = collisionInfo.gameObject;
-			
-			// Update Counter
-			SecondaryShot.i ++;
+			// Add Atom To List, unless the volley was already forfeited
+			if(!SecondaryShot.finished) {
+				SecondaryShot.molecule[SecondaryShot.i] = collisionInfo.gameObject;
+				
+				// Update Counter
+				SecondaryShot.i ++;
+			}
 			
 			// Update Stats
 			Stats.targetHit += 1;

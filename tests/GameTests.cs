@@ -76,6 +76,9 @@ public class GameTests : Harness
 			Engine.Frame();
 		}
 		Assert.Equal(41, Atoms().Length);
+		// Destroyed while inside, as when it merges there: no exit is told.
+		held.position = sp.position;
+		Object.Destroy(held.gameObject);
 		Do("run 0.2");
 		Assert.Equal(42, Stats.atomCount);
 		Countdown.timeLimit = 0;
@@ -83,7 +86,7 @@ public class GameTests : Harness
 		Assert.Equal(2, Stats.level);
 		Assert.Equal(14f, Find<InGameSpawn>("SpawnPoint").timer);
 		Do("run 14.2");
-		Assert.Equal(43, Atoms().Length);
+		Assert.Equal(42, Atoms().Length);
 	}
 
 	[Fact]
@@ -191,11 +194,19 @@ public class GameTests : Harness
 					if (a[i].charge + a[j].charge + a[k].charge == 0)
 						m = new[] { a[i], a[j], a[k] };
 		float worth = (Mathf.Abs(m[0].charge) + Mathf.Abs(m[1].charge) + Mathf.Abs(m[2].charge)) * 50 * 2, score = Stats.score;
+		// A shot still flying after a forfeit hits an atom: it is not part of the next molecule.
+		Atom stray = System.Array.Find(a, x => System.Array.IndexOf(m, x) < 0);
+		Vector3 back = stray.transform.position;
+		Do("button Fire1", "run 0.05", "button Fire2", "run 0.02");
+		stray.transform.position = T("secondary").position;
+		Do("run 0.05");
+		stray.transform.position = back;
+		Stats.extraPower = 150;
 		foreach (Atom x in m)
 			Shoot("SecondaryGun", x, "Fire1");
 		Do("button Fire1", "run 0.2");
-		Assert.Equal(3, Stats.secondaryFired);
-		Assert.Equal(3, Stats.targetHit);
+		Assert.Equal(4, Stats.secondaryFired);
+		Assert.Equal(4, Stats.targetHit);
 		Do("button Fire2", "run 0.05");
 		Assert.True(m[0] == null && m[1] == null && m[2] == null);
 		Assert.Equal(score + worth, Stats.score);
