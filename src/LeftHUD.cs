@@ -32,19 +32,18 @@ public class LeftHUD : MonoBehaviour
 	
 	void Awake()
 	{
-		// Here y holds the scaled width and w the scaled height.
-		float y = displayTexture.width * scale;
-		float w = displayTexture.height * scale;
+		float width = displayTexture.width * scale;
+		float height = displayTexture.height * scale;
 		
-		float z = 128 * scale;
-		displayPos = new Rect(0 - z, 0, y, w);
+		float offset = 128 * scale;
+		displayPos = new Rect(0 - offset, 0, width, height);
 		
 		// textX is relative to the panel, but textY is an absolute GUI position.
-		countdownPos = new Rect(displayPos.x + textX, textY, y, w);
-		levelPos = new Rect(displayPos.x+115, 30, y, w);
+		countdownPos = new Rect(displayPos.x + textX, textY, width, height);
+		levelPos = new Rect(displayPos.x+115, 30, width, height);
 		
 		// LeftHUDBar reads this pivot and angle, so its bar swings with the panel.
-		pivotPoint = new Vector2(0, w/2);
+		pivotPoint = new Vector2(0, height/2);
 	}
 	
 	public void InRotate()

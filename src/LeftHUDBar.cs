@@ -22,7 +22,7 @@ public class LeftHUDBar : MonoBehaviour
 	private float angle;
 	private Vector2 pivotPoint;
 	
-	private float a;
+	private float barX;
 	private float width;
 	private float atomCount;
 	private Color barColor;
@@ -35,14 +35,14 @@ public class LeftHUDBar : MonoBehaviour
 		float height = barTexture.height * scaleY;
 		
 		// Needs LeftHUD.Awake to have set displayPos before this Start.
-		a = LeftHUD.displayPos.x + posX;
-		float b = LeftHUD.displayPos.y + posY;
+		barX = LeftHUD.displayPos.x + posX;
+		float barY = LeftHUD.displayPos.y + posY;
 		
-		barPos = new Rect(a, b, width, height);
+		barPos = new Rect(barX, barY, width, height);
 		
 		atomCount = Stats.atomCount;
 		// startingNumber 40 adds 39 px on top of the base width.
-		barPos.xMax = a + width + (78 * startingNumber / 80);
+		barPos.xMax = barX + width + (78 * startingNumber / 80);
 		
 		barColor = Color.white;
 	}
@@ -78,6 +78,6 @@ public class LeftHUDBar : MonoBehaviour
 	
 	void UpdateAtomCount(float i)
 	{
-		barPos.xMax = a + width + (i * 78 / 80);
+		barPos.xMax = barX + width + (i * 78 / 80);
 	}
 }

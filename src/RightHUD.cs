@@ -29,17 +29,16 @@ public class RightHUD : MonoBehaviour
 	
 	void Awake()
 	{
-		// Here x holds the scaled width and z the scaled height.
-		float x = displayTexture.width * scale;
-		float z = displayTexture.height * scale;
+		float width = displayTexture.width * scale;
+		float height = displayTexture.height * scale;
 		
-		float y = 384 * scale;
+		float offset = 384 * scale;
 		// Anchored 384*scale px from the right edge, so scale 0.5 gives 192 px.
-		displayPos = new Rect(Screen.width - y, 0, x, z);
+		displayPos = new Rect(Screen.width - offset, 0, width, height);
 		
-		textPos = new Rect(displayPos.x + textX, textY, x, z);
+		textPos = new Rect(displayPos.x + textX, textY, width, height);
 		// RightHUDBar shares this pivot and angle, so its bar moves with the panel.
-		pivotPoint = new Vector2(Screen.width, z / 2);
+		pivotPoint = new Vector2(Screen.width, height / 2);
 		
 		// Seeded with the current score so the panel does not count up on load.
 		energy = Stats.score;

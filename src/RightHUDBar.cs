@@ -20,7 +20,7 @@ public class RightHUDBar : MonoBehaviour
 	private float angle;
 	private Vector2 pivotPoint;
 	
-	private float a;
+	private float barX;
 	
 	void Start ()
 	{	
@@ -30,10 +30,10 @@ public class RightHUDBar : MonoBehaviour
 		float height = barTexture.height * scaleY;
 		
 		// Needs RightHUD.Awake to have set displayPos before this Start.
-		a = RightHUD.displayPos.x + posX;
-		float b = RightHUD.displayPos.y + posY;
+		barX = RightHUD.displayPos.x + posX;
+		float barY = RightHUD.displayPos.y + posY;
 		
-		barPos = new Rect(a, b, width, height);
+		barPos = new Rect(barX, barY, width, height);
 		
 		extraPower = Stats.extraPower;
 		UpdateExtraPower(extraPower);
@@ -51,7 +51,7 @@ public class RightHUDBar : MonoBehaviour
 		
 		// bar2 shows only when the animated value lands exactly on 150 (78 px). Any other value
 		// shows bar1.
-		if(barPos.xMin == a - 78) { barTexture = bar2; }
+		if(barPos.xMin == barX - 78) { barTexture = bar2; }
 		else { barTexture = bar1; }
 	}
 	
@@ -65,6 +65,6 @@ public class RightHUDBar : MonoBehaviour
 	void UpdateExtraPower(float i)
 	{
 		// The bar grows leftward with xMax fixed: 150 gives 78 px and 75 gives 39 px.
-		barPos.xMin = a - (i * 78 / 150);
+		barPos.xMin = barX - (i * 78 / 150);
 	}
 }
