@@ -226,15 +226,15 @@ public class Atom : MonoBehaviour {
 	
 	/* ========================================================================================================== */
 	GameObject FindTarget() {
-		GameObject[] particles = GameObject.FindGameObjectsWithTag("atom");
+		GameObject[] atoms = GameObject.FindGameObjectsWithTag("atom");
 		GameObject closest = null;
 		float distance = 1000f;
 		
 		Vector3 myPos = myTransform.position;
-		foreach (GameObject go in particles) {
-			Atom goFund = go.GetComponent<Atom>();
+		foreach (GameObject go in atoms) {
+			Atom goAtom = go.GetComponent<Atom>();
 			
-			if (go != gameObject && charge == (goFund.charge * -1) && goFund.canMerge) { // compare
+			if (go != gameObject && charge == (goAtom.charge * -1) && goAtom.canMerge) { // compare
 				Vector3 diff = go.transform.position - myPos;
 				float currDistance = diff.sqrMagnitude;
 				if (currDistance < distance) {

@@ -15,9 +15,9 @@ public class Move : MonoBehaviour {
 	{
 		// deltaTime makes the turn rate speed degrees per second at full axis input. The
 		// horizontal sign is flipped.
-		float rotatePointZ = Input.GetAxis("Vertical")*Time.deltaTime*speed;
-		float rotatePointX = Input.GetAxis("Horizontal")*Time.deltaTime*speed*(-1);
+		float rotatePointX = Input.GetAxis("Vertical")*Time.deltaTime*speed;
+		float rotatePointY = Input.GetAxis("Horizontal")*Time.deltaTime*speed*(-1);
 		
-		myTransform.Rotate(rotatePointZ, rotatePointX, 0);
+		myTransform.Rotate(rotatePointX, rotatePointY, 0);
 	}
 }
