@@ -153,10 +153,10 @@ public class InGameSpawn : MonoBehaviour
 		clone.transform.parent = center;
 		
 		//Create particle for atom instance
-		Transform clone3;
-		clone3 = Instantiate(particles2, myTransform.position, myTransform.rotation) as Transform;
-		clone3.name = "particles";	
-		clone3.transform.parent = clone.transform;
+		Transform particlesClone;
+		particlesClone = Instantiate(particles2, myTransform.position, myTransform.rotation) as Transform;
+		particlesClone.name = "particles";	
+		particlesClone.transform.parent = clone.transform;
 		
 		Stats.atomCount++;
 	}

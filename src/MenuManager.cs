@@ -54,10 +54,10 @@ public class MenuManager : MonoBehaviour
 		
 		//calculate normal and outer menu distance
 		float normalDist = Vector3.Distance(activePos, nextPos);
-		float outerDist = Vector3.Distance(activePos, nullPos);
+		float nullDist = Vector3.Distance(activePos, nullPos);
 		// The ratio scales the time so this move goes at the same speed as a normal page change;
 		// e.g. a null point three times as far as the next point takes 3 × menuChangeTime.
-		float normalToNullRatio = outerDist / normalDist;	
+		float normalToNullRatio = nullDist / normalDist;	
 
 		iTween.MoveTo(mainMenu, iTween.Hash("position", activePos, "oncomplete" , "MoveComplete", "oncompletetarget", this.gameObject ,"time", menuChangeTime * normalToNullRatio, "easetype", iTween.EaseType.linear));
 	}

@@ -68,7 +68,7 @@ public class PauseMenuReal : MonoBehaviour {
 				
 				// ValueTo is timed in real time, so the 5 second fade runs once timeScale is back
 				// at 1; darkening ends with the tutorial level load.
-				iTween.ValueTo(gameObject, iTween.Hash("time", 5f, "from", darkerAlpha, "to", 1, "onupdate", "OnUpdateAlpha", "oncomplete", "LoadRealLevel", "oncompletetarget", gameObject));
+				iTween.ValueTo(gameObject, iTween.Hash("time", 5f, "from", darkerAlpha, "to", 1, "onupdate", "OnUpdateAlpha", "oncomplete", "LoadTutorialLevel", "oncompletetarget", gameObject));
 			}
 			else if(GUI.Button(new Rect(windowStart.x + middleOffsetFromCenter.x - centerBias.x, windowStart.y + middleOffsetFromCenter.y - centerBias.y + verticalSpace * 2 + buttonHeight * 2, buttonWidth, buttonHeight), "Quit to MainMenu"))
 			{
@@ -91,7 +91,7 @@ public class PauseMenuReal : MonoBehaviour {
 		Application.LoadLevel(mainMenuLevelIndex);
 	}
 
-	void LoadRealLevel()
+	void LoadTutorialLevel()
 	{
 		Application.LoadLevel(tutorialLevelIndex);
 	}

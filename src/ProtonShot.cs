@@ -71,7 +71,7 @@ public class ProtonShot : MonoBehaviour {
 					iTween.ValueTo (this.gameObject, iTween.Hash
 				               ("from", 1.0f, "to", 0.0f, "time", 1f,
 				               "easetype", iTween.EaseType.easeOutSine,
-				               "onupdate", "UpdateValue"));
+				               "onupdate", "DecreaseValue"));
 					energyBeam.enabled = false;
 					loaded = false;
 					// Clearing loading lets Update start the next charge once the score allows.
@@ -106,7 +106,7 @@ public class ProtonShot : MonoBehaviour {
 	/// Multiplies the current values, not the base ones, so the fade compounds and hits zero when
 	/// the tween reaches 0.
 	/// </summary>
-	void UpdateValue (float i) {
+	void DecreaseValue (float i) {
 		beamLight.intensity *= i;
 		beamFX.maxEmission *= i;
 	}
