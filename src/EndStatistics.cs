@@ -56,10 +56,10 @@ public class EndStatistics : MonoBehaviour {
 	/* ========================================================================================================== */
 	void CalculateAccuracy() {
 		// Skipped when nothing was fired, which avoids division by zero and leaves accuracy at 0.
-		// The float casts keep the division fractional. For example, 30 hits from 40 shots gives
+		// The float cast keeps the division fractional. For example, 30 hits from 40 shots gives
 		// 75.
 		if (Stats.electronsFired != 0 || Stats.protonsFired != 0 || Stats.secondaryFired != 0) {
-			accuracy = Stats.targetHit / ((float) Stats.electronsFired + (float) Stats.protonsFired + Stats.secondaryFired) * 100;
+			accuracy = Stats.targetHit / ((float) Stats.electronsFired + Stats.protonsFired + Stats.secondaryFired) * 100;
 			accuracy = Mathf.Round(accuracy);
 		}
 	}

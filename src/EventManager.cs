@@ -96,7 +96,7 @@ public class EventManager : MonoBehaviour
             StartCoroutine( NextLevelPenalty() );
 		}
         //Time out
-        else if( (int)Countdown.secondsLeft == 0 && Stats.level != levelCount && switchHelper )
+        else if( Countdown.secondsLeft == 0 && Stats.level != levelCount && switchHelper )
         {
 			NextLevel();
 		}

@@ -112,8 +112,7 @@ public class MenuElement3D : MonoBehaviour
 		// all 3D text looks the same.
 		if(type == ElementType.Label)
 		{
-			TextMesh textMesh = null;
-			textMesh = GetComponent<TextMesh>();
+			TextMesh textMesh = GetComponent<TextMesh>();
 			if(textMesh != null)
 			{
 				textMesh.font = menuManager.font;

@@ -24,7 +24,6 @@ public class ProtonShot : MonoBehaviour {
 	
 	void Awake () {
 		
-		myTransform = transform;
 		// Set Transforms
 		myTransform = transform;
 		shotPosition = myTransform.Find("ShotPosition");

@@ -26,7 +26,7 @@ public class SecondaryShot : MonoBehaviour
 
 	private void Awake()
 	{
-		limit = 150-0;
+		limit = 150;
 		shotLimit = 3;
 		canShoot = false;
 		finished = true;

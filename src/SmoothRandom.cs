@@ -7,9 +7,9 @@ public class SmoothRandom {
 	public static Vector3 GetVector3 (float speed)
 	{
 		float time = Time.time * 0.01f * speed;
-		return new Vector3((float)Get().HybridMultifractal(time, 15.73f, 0.58f),
-		                   (float)Get().HybridMultifractal(time, 63.94f, 0.58f),
-		                   (float)Get().HybridMultifractal(time, 0.2f, 0.58f)
+		return new Vector3(Get().HybridMultifractal(time, 15.73f, 0.58f),
+		                   Get().HybridMultifractal(time, 63.94f, 0.58f),
+		                   Get().HybridMultifractal(time, 0.2f, 0.58f)
 		                   );
 	}
 	
@@ -18,7 +18,7 @@ public class SmoothRandom {
 		float time = Time.time * 0.01f * speed;		
 		// Time is scaled by 0.01 twice here, so at equal speed this drifts a hundred times slower
 		// than GetVector3.
-		return (float)Get().HybridMultifractal(time * 0.01f, 15.7f, 0.65f);
+		return Get().HybridMultifractal(time * 0.01f, 15.7f, 0.65f);
 	}
 	
 	static FractalNoise Get()

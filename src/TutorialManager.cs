@@ -508,10 +508,7 @@ public class TutorialManager : MonoBehaviour {
         // "atom" would keep this loop waiting.
         while (true) {
             yield return new WaitForFixedUpdate();
-            // The variable is reset on each pass, so a result from an earlier physics step is
-            // never reused.
-            GameObject atom = null;
-            atom = GameObject.Find("atom");
+            GameObject atom = GameObject.Find("atom");
             if (atom == null) {
                 break;
             }
@@ -540,8 +537,7 @@ public class TutorialManager : MonoBehaviour {
 
         while (true) {
             yield return new WaitForFixedUpdate();
-            GameObject atom = null;
-            atom = GameObject.Find("atom");
+            GameObject atom = GameObject.Find("atom");
             if (atom == null) {
                 break;
             }
@@ -575,8 +571,7 @@ public class TutorialManager : MonoBehaviour {
         // lose charge while the text is shown. The wait still ends only when no "atom" remains.
         while (true) {
             yield return new WaitForFixedUpdate();
-            GameObject atom = null;
-            atom = GameObject.Find("atom");
+            GameObject atom = GameObject.Find("atom");
             if (atom == null) {
                 break;
             }
